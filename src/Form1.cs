@@ -76,6 +76,8 @@ namespace WinAC
 		const string CMD_SWITCH_AC = "switch_ac";
 
 		Socket UdpServer = null;
+		//broadcast address of the AP network: BROADCAST_ADDRESS, 255.255.255.255 when it is unset
+		IPAddress BroadcastAddress = IPAddress.Parse(Environment.GetEnvironmentVariable("BROADCAST_ADDRESS") ?? "255.255.255.255");
 
 		public enum ClientStatus
 		{
@@ -1081,7 +1083,7 @@ namespace WinAC
 			{
 				Debug.WriteLine("{0}:len={1}", GetCodeLineAndMethodName(), 
 					buffer.Length);
-				UdpServer.SendTo(buffer, new IPEndPoint(IPAddress.Broadcast, BROADCAST_PORT));
+				UdpServer.SendTo(buffer, new IPEndPoint(BroadcastAddress, BROADCAST_PORT));
 			}
 			catch(Exception e)
 			{
@@ -1403,7 +1405,7 @@ namespace WinAC
 				toolStripProgressBar1.Value = b.offset * 100 / filelen;
 				System.Threading.Thread.Sleep(10);
 				UdpServer.BeginSendTo(b.buffer, 0, b.buffer.Length, SocketFlags.None, 
-					new IPEndPoint(IPAddress.Broadcast, BROADCAST_PORT), 
+					new IPEndPoint(BroadcastAddress, BROADCAST_PORT), 
 					new AsyncCallback(__send_one_block), null);
 			}
 			else
@@ -1967,7 +1969,7 @@ namespace WinAC
 					FileBlock b = (FileBlock)(UpgradeQueue[0]);
 					UpgradeQueue.Remove(b);
 					UdpServer.BeginSendTo(b.buffer, 0, b.buffer.Length, SocketFlags.None, 
-						new IPEndPoint(IPAddress.Broadcast, BROADCAST_PORT), 
+						new IPEndPoint(BroadcastAddress, BROADCAST_PORT), 
 						new AsyncCallback(__send_one_block), null);
 				}
 			}
@@ -2006,7 +2008,7 @@ namespace WinAC
 					FileBlock b = (FileBlock)(UpgradeQueue[0]);
 					UpgradeQueue.Remove(b);
 					UdpServer.BeginSendTo(b.buffer, 0, b.buffer.Length, SocketFlags.None, 
-						new IPEndPoint(IPAddress.Broadcast, BROADCAST_PORT), 
+						new IPEndPoint(BroadcastAddress, BROADCAST_PORT), 
 						new AsyncCallback(__send_one_block), null);
 				}
 			}
