@@ -1683,7 +1683,6 @@ namespace WinAC
 
 			if(need_set_wan_dhcp)
 			{
-				SendReqeust(c, CMD_PUSH_WL_CONFIG, param, 3); //3 retry
 				//将ap置为下发状态
 				c.send_config_timeout = Timeout; 
 				c.is_send_config = true;
@@ -1691,6 +1690,8 @@ namespace WinAC
 				toolStripStatusLabel1.Text = "正在下发配置";
 				DisableAll();
 				btnScan.Enabled = false;
+				//send after the state above: the AP's answer may come back at once
+				SendReqeust(c, CMD_PUSH_WL_CONFIG, param, 3); //3 retry
 			}
 
 			//need_reboot ?
@@ -1797,8 +1798,10 @@ namespace WinAC
 					}
 					if(found)
 					{
+						int index = c.wait_queue.IndexOf(req); //RpcMsg is a struct: the changed copy goes back into the queue
 						req.retry-=1;
 						req.timeout = Timeout;
+						c.wait_queue[index] = req;
 						UdpSend(req.buffer);
 					}
 				}
