@@ -14,14 +14,14 @@ namespace WinAC.Tests
 				Assert.False(ui.Enabled("CboWanMode"));
 				Assert.False(ui.Enabled("ipaddr_wanip"));
 				Assert.False(ui.Enabled("ipaddr_wan_dns1"));
-				Assert.Equal(1, Ui.Run(() => ui.Get<System.Windows.Forms.ComboBox>("CboDhcpdStatus").SelectedIndex));
+				Assert.Equal(1, ui.Index("CboDhcpdStatus"));
 				Assert.False(ui.Enabled("ipaddr_dhcp_start"));
 
 				ui.Pick("CboWorkmode", 0); //route, WAN static
 				Assert.True(ui.Enabled("CboWanMode"));
 				Assert.True(ui.Enabled("ipaddr_wanip"));
 				Assert.True(ui.Enabled("ipaddr_wan_dns2"));
-				Assert.Equal(0, Ui.Run(() => ui.Get<System.Windows.Forms.ComboBox>("CboDhcpdStatus").SelectedIndex));
+				Assert.Equal(0, ui.Index("CboDhcpdStatus"));
 				Assert.True(ui.Enabled("ipaddr_dhcp_end"));
 			}
 		}

@@ -20,6 +20,7 @@ namespace WinAC.Tests
 	{
 		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 		static readonly Control marshal;
+		static Exception loopError;
 		public readonly Wire Wire = new Wire();
 		public readonly Form1 Form;
 
@@ -29,7 +30,20 @@ namespace WinAC.Tests
 			Environment.SetEnvironmentVariable("BROADCAST_ADDRESS", "127.255.255.255");
 			Control made = null;
 			var ready = new ManualResetEvent(false);
-			var thread = new Thread(() => { made = new Control(); made.CreateControl(); ready.Set(); Application.Run(); });
+			var thread = new Thread(() =>
+			{
+				//the program changes controls from its receive thread, so Mono may throw while painting one: such a
+				//paint is dropped; any other exception in the message loop fails the test that is running
+				Application.ThreadException += (s, e) =>
+				{
+					if(!e.Exception.StackTrace.Contains("WmPaint"))
+						loopError = e.Exception;
+				};
+				made = new Control();
+				made.CreateControl();
+				ready.Set();
+				Application.Run();
+			});
 			thread.IsBackground = true;
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
@@ -39,20 +53,72 @@ namespace WinAC.Tests
 
 		public Ui()
 		{
-			Form = Run(() => { var f = new Form1(); f.Show(); return f; });
+			Form = (Form1)marshal.Invoke((Func<Form1>)(() =>
+			{
+				var f = new Form1();
+				lock(ClientList)
+					f.Show();
+				return f;
+			}));
 		}
 
-		public static T Run<T>(Func<T> f) { return (T)marshal.Invoke(f); }
-		public static void Run(Action a) { marshal.Invoke(a); }
+		//the program's receive callback changes controls from its own thread under lock(ClientList), as its
+		//UI handlers do; Mono's controls are not thread-safe, so the test's UI work takes that lock too
+		static object ClientList { get { return typeof(Form1).GetField("ClientList", Any).GetValue(null); } }
+		public static T Run<T>(Func<T> f) { return (T)marshal.Invoke((Func<T>)(() => { lock(ClientList) return f(); })); }
+		public static void Run(Action a) { Run(() => { a(); return 0; }); }
 
 		public T Get<T>(string field) { return (T)typeof(Form1).GetField(field, Any).GetValue(Form); }
 		public string Text(string control) { return Run(() => Get<Control>(control).Text); }
 		public bool Enabled(string control) { return Run(() => Get<Control>(control).Enabled); }
 		public void Set(string control, string text) { Run(() => Get<Control>(control).Text = text); }
+		public int Index(string combo) { return Run(() => Get<ComboBox>(combo).SelectedIndex); }
+		public void Check(string box) { Run(() => Get<CheckBox>(box).Checked = true); }
+		public string Status() { return Run(() => Get<ToolStripStatusLabel>("toolStripStatusLabel1").Text); }
 		public void Pick(string combo, int index) { Run(() => Get<ComboBox>(combo).SelectedIndex = index); }
 		public void Click(string button) { Run(() => Get<Button>(button).PerformClick()); }
 		//calls a private handler of Form1, as its control or timer would
 		public void Handler(string name) { Run(() => typeof(Form1).GetMethod(name, Any).Invoke(Form, new object[] { null, EventArgs.Empty })); }
+
+		//the texts of the list row of the AP with this MAC, or null
+		public string[] Row(string mac)
+		{
+			return Run(() => Get<ListView>("listView1").Items.Cast<ListViewItem>()
+				.Where(i => i.SubItems[3].Text == mac)
+				.Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray())
+				.FirstOrDefault());
+		}
+
+		public void Select(string mac)
+		{
+			Run(() => Get<ListView>("listView1").Items.Cast<ListViewItem>().First(i => i.SubItems[3].Text == mac).Selected = true);
+		}
+
+		//a field of the AC's record of the AP with this MAC
+		public object Client(string mac, string field)
+		{
+			return Run(() =>
+			{
+				object client = ((System.Collections.ArrayList)ClientList).Cast<object>().First(c => (string)c.GetType().GetField("mac").GetValue(c) == mac);
+				return client.GetType().GetField(field).GetValue(client);
+			});
+		}
+
+		//ticks of a timer of Form1, through its Tick event
+		public void Tick(string timer, int times = 1)
+		{
+			Run(() =>
+			{
+				for(int i = 0; i < times; i++)
+					typeof(System.Windows.Forms.Timer).GetMethod("OnTick", Any).Invoke(Get<System.Windows.Forms.Timer>(timer), new object[] { EventArgs.Empty });
+			});
+		}
+
+		//stops the form's own timers, so that a test alone moves its clock
+		public void StopClocks()
+		{
+			Run(() => { foreach(string t in new[] { "timer1", "timer2", "timer3" }) Get<System.Windows.Forms.Timer>(t).Stop(); });
+		}
 
 		//runs act on the UI thread; the first box it opens is given to answer; returns the box's message
 		public string WithBox(Action act, Action<Form> answer)
@@ -95,7 +161,7 @@ namespace WinAC.Tests
 
 		public static void WaitUntil(Func<bool> done, int ms = 10000)
 		{
-			for(int waited = 0; !Run(done); waited += 50)
+			for(int waited = 0; !done(); waited += 50)
 			{
 				if(waited > ms)
 					throw new TimeoutException("condition not met in " + ms + " ms");
@@ -116,6 +182,10 @@ namespace WinAC.Tests
 				Form.Dispose();
 			});
 			Wire.Dispose();
+			Exception error = loopError;
+			loopError = null;
+			if(error != null)
+				throw new Exception("exception in the message loop", error);
 		}
 	}
 
@@ -158,16 +228,30 @@ namespace WinAC.Tests
 			return Seen.Where(m => (string)m["type"] == "ac" && (string)m["method"] == method).ToList();
 		}
 
-		public JObject WaitFromAc(string method, int ms = 5000)
+		public JObject WaitFromAc(string method)
+		{
+			return WaitFor(m => (string)m["type"] == "ac" && (string)m["method"] == method, method);
+		}
+
+		public JObject WaitFor(Func<JObject, bool> match, string what, int ms = 5000)
 		{
 			for(int waited = 0; waited <= ms; waited += 50)
 			{
-				JObject m = FromAc(method).LastOrDefault();
+				JObject m = Seen.LastOrDefault(match);
 				if(m != null)
 					return m;
 				Thread.Sleep(50);
 			}
-			throw new TimeoutException("the AC sent no " + method);
+			throw new TimeoutException("nothing on the wire: " + what);
+		}
+
+		//sends a message onto the wire as another AC would
+		public void Send(JObject json)
+		{
+			byte[] data = Encoding.UTF8.GetBytes(json.ToString(Newtonsoft.Json.Formatting.None));
+			byte[] packet = new byte[] { (byte)(data.Length >> 8), (byte)data.Length }.Concat(data).ToArray();
+			udp.Client.EnableBroadcast = true;
+			udp.Send(packet, packet.Length, new IPEndPoint(IPAddress.Parse("127.255.255.255"), 12345));
 		}
 
 		public void Dispose() { udp.Close(); }
