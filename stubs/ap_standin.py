@@ -3,16 +3,20 @@
 
 It speaks the AC's protocol on UDP port 12345, written from what Form1 sends and reads: every message is a
 2-byte big-endian length, then the JSON. It answers WhereAreYou, pull_wl_config, get_devs, push_wl_config,
-reboot and load_default, registers on start and sends `broadcast` every few seconds.
+reboot and load_default, registers on start and sends `broadcast` every few seconds. It takes firmware in
+`upgrade` blocks (the JSON, a NUL, the bytes), asks for a missing piece with `request_data` and writes the
+whole image to a file.
 Standard library only. Every message goes to BROADCAST_ADDRESS (127.255.255.255 when unset), port 12345.
 
   python3 stubs/ap_standin.py --mac 00:11:22:33:44:01 --alias hall [--devices MAC,MAC] [--set KEY=VALUE ...]
+                              [--firmware PATH_OR_FOLDER] [--drop BLOCK]
 """
 import argparse
 import json
 import os
 import socket
 import struct
+import tempfile
 import threading
 import time
 
@@ -45,6 +49,9 @@ class AccessPoint:
         self.state = dict(self.started)
         self.target = (os.environ.get("BROADCAST_ADDRESS", "127.255.255.255"), PORT)
         self.next_id = 0
+        self.firmware = args.firmware
+        self.drop = args.drop
+        self.image, self.total, self.asked = {}, 0, None
         self.sock = socket.socket(socket.AF_INET, socket.SOCK_DGRAM)
         self.sock.setsockopt(socket.SOL_SOCKET, socket.SO_REUSEADDR, 1)
         self.sock.setsockopt(socket.SOL_SOCKET, socket.SO_BROADCAST, 1)
@@ -53,13 +60,14 @@ class AccessPoint:
     def say(self, text):
         print(self.mac, text, flush=True)
 
-    def send(self, message, tail=b""):
+    def send(self, message):
         data = json.dumps(dict(message, _source=self.mac, type="ap"), ensure_ascii=False).encode("utf-8")
-        self.sock.sendto(struct.pack(">H", len(data)) + data + tail, self.target)
+        self.sock.sendto(struct.pack(">H", len(data)) + data, self.target)
 
     def request(self, method, params):
         self.next_id += 1
         self.send({"_target": ANY, "method": method, "params": params, "id": self.next_id})
+        return self.next_id
 
     def answer(self, req, result):
         self.send({"_target": req.get("_source"), "result": result, "error": None, "id": req["id"]})
@@ -96,11 +104,48 @@ class AccessPoint:
             return
         self.say("%s answered (id %s)" % (method, req["id"]))
 
-    def on_message(self, msg):
+    def on_upgrade(self, params, data):
+        offset, size = int(params["offset"]), int(params["size"])
+        if offset == 0:
+            self.image, self.total = {}, int(params["total"])
+        if self.drop is not None and offset // 1024 == self.drop:
+            self.drop = None
+            self.say("dropped the upgrade block at offset %d on purpose" % offset)
+            return
+        self.image[offset] = data[:size]
+        if offset + size == self.total:
+            self.check_image()
+
+    def check_image(self):
+        """After the last block: ask for the first missing piece, or write the image when it is whole."""
+        have = 0
+        for offset in sorted(self.image):
+            if offset > have:
+                break
+            have = max(have, offset + len(self.image[offset]))
+        if have < self.total:
+            size = min([o for o in self.image if o > have] + [self.total]) - have
+            self.asked = self.request("request_data", {"offset": have, "size": size})
+            self.say("asked for %d bytes at offset %d" % (size, have))
+            return
+        path = self.firmware
+        if os.path.isdir(path):
+            path = os.path.join(path, "firmware-%s.bin" % self.mac.replace(":", ""))
+        with open(path, "wb") as f:
+            f.write(b"".join(self.image[o] for o in sorted(self.image))[:self.total])
+        self.say("firmware of %d bytes written to %s" % (self.total, path))
+
+    def on_message(self, msg, data):
         if msg.get("method") is not None and msg.get("id") is not None:
             self.on_request(msg)
+        elif msg.get("method") == "upgrade":
+            self.on_upgrade(msg["params"], data)
         elif "result" in msg:
             self.say("answer to id %s: %s" % (msg.get("id"), json.dumps(msg.get("result"), ensure_ascii=False)))
+            if msg.get("id") == self.asked and msg["result"]:
+                self.asked = None
+                self.image[int(msg["result"]["offset"])] = data[:int(msg["result"]["size"])]
+                self.check_image()
 
     def run(self, every):
         self.say("listening on UDP %d, sending to %s" % (PORT, self.target[0]))
@@ -115,7 +160,7 @@ class AccessPoint:
                 continue
             if msg.get("_source") == self.mac or msg.get("_target") not in (self.mac, ANY):
                 continue
-            self.on_message(msg)
+            self.on_message(msg, data[3 + size:])
 
 
 def main():
@@ -127,6 +172,10 @@ def main():
     parser.add_argument("--set", action="append", default=[], metavar="KEY=VALUE",
                         help="a configuration value to start with instead of the default (repeatable)")
     parser.add_argument("--interval", type=float, default=5.0, help="seconds between its broadcasts")
+    parser.add_argument("--firmware", default=tempfile.gettempdir(),
+                        help="file, or folder, that an upgrade is written to (default: the temp folder)")
+    parser.add_argument("--drop", type=int, metavar="BLOCK",
+                        help="drop this upgrade block (0 is the first 1024 bytes) once, on purpose")
     args = parser.parse_args()
     AccessPoint(args).run(args.interval)
 

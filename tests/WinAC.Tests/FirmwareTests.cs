@@ -1,23 +1,126 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace WinAC.Tests
 {
-	public class FirmwareTests
+	public sealed class FirmwareTests : IDisposable
 	{
+		readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		readonly string file;
+		readonly byte[] firmware = new byte[20000]; //20 blocks, the last one of 544 bytes
+
+		public FirmwareTests()
+		{
+			Directory.CreateDirectory(dir);
+			file = Path.Combine(dir, "fw.bin");
+			new Random(7).NextBytes(firmware);
+			File.WriteAllBytes(file, firmware);
+		}
+
+		public void Dispose() { Directory.Delete(dir, true); }
+
+		string Written(Ap ap) { return Path.Combine(dir, "firmware-" + ap.Mac.Replace(":", "") + ".bin"); }
+
+		//selects the AP, picks the firmware in the open dialog and presses the upgrade button
+		void Upgrade(Ui ui, Ap ap, string button)
+		{
+			Ui.WaitUntil(() => ui.Row(ap.Mac) != null);
+			ui.Select(ap.Mac);
+			ui.WithBox(() => ui.Click("button1"), dialog => Ui.TypeFile(dialog, file));
+			ui.Click(button);
+		}
+
+		//the AP's flashing (the 60 s progress of __wait_upgrade_done) is cut short by a full bar; then 刷新 is back
+		static void FinishFlashing(Ui ui)
+		{
+			Ui.WaitUntil(() => ui.Status() == "正在升级中，请不要断电。");
+			Ui.WaitUntil(() => { Ui.Run(() => ui.Get<ToolStripProgressBar>("toolStripProgressBar1").Value = 100); return ui.Enabled("btnScan"); });
+		}
+
 		[Fact]
 		public void ChooseFirmwarePutsPickedPathInTheBox()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			Directory.CreateDirectory(dir);
-			string file = Path.Combine(dir, "fw.bin");
-			File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
 			using(var ui = new Ui())
 			{
 				ui.WithBox(() => ui.Handler("button1_Click"), dialog => Ui.TypeFile(dialog, file));
 				Assert.Equal(file, ui.Text("txtFirmwarePath"));
 			}
-			Directory.Delete(dir, true);
+		}
+
+		[Fact]
+		public void UpgradeCurrentApSendsTheFileInBlocks()
+		{
+			using(var ap = new Ap("02:00:00:00:10:01", "hall", "--firmware", dir))
+			using(var other = new Ap("02:00:00:00:10:02", "office", "--firmware", dir))
+			using(var ui = new Ui())
+			{
+				Ui.WaitUntil(() => ui.Row(other.Mac) != null);
+				Upgrade(ui, ap, "btnUpgrade");
+				Assert.Equal("正在上传文件，请稍等。", ui.Status());
+				Ui.WaitUntil(() => Ui.Run(() => ui.Get<ToolStripProgressBar>("toolStripProgressBar1").Value) > 0);
+				ap.WaitLine("firmware of 20000 bytes written");
+				Assert.Equal(firmware, File.ReadAllBytes(Written(ap)));
+				var blocks = ui.Wire.FromAc("upgrade");
+				Assert.Equal(Enumerable.Range(0, 20).Select(i => i * 1024 + ":" + (i < 19 ? 1024 : 544)), blocks.Select(b => b["params"]["offset"] + ":" + b["params"]["size"]));
+				Assert.All(blocks, b => Assert.Equal(ap.Mac, (string)b["_target"]));
+				FinishFlashing(ui);
+				Assert.False(File.Exists(Written(other)));
+			}
+		}
+
+		[Fact]
+		public void UpgradeAllApsReachesEveryAp()
+		{
+			using(var hall = new Ap("02:00:00:00:11:01", "hall", "--firmware", dir))
+			using(var office = new Ap("02:00:00:00:11:02", "office", "--firmware", dir))
+			using(var ui = new Ui())
+			{
+				Ui.WaitUntil(() => ui.Row(office.Mac) != null);
+				Upgrade(ui, hall, "btnUpgradeAll");
+				hall.WaitLine("firmware of 20000 bytes written");
+				office.WaitLine("firmware of 20000 bytes written");
+				Assert.Equal(firmware, File.ReadAllBytes(Written(hall)));
+				Assert.Equal(firmware, File.ReadAllBytes(Written(office)));
+				Assert.All(ui.Wire.FromAc("upgrade"), b => Assert.Equal("FF:FF:FF:FF:FF:FF", (string)b["_target"]));
+				FinishFlashing(ui);
+			}
+		}
+
+		[Fact]
+		public void ApAsksForAMissingPieceAndGetsIt()
+		{
+			using(var ap = new Ap("02:00:00:00:12:01", "hall", "--firmware", dir, "--drop", "1"))
+			using(var ui = new Ui())
+			{
+				Upgrade(ui, ap, "btnUpgrade");
+				ap.WaitLine("asked for 1024 bytes at offset 1024");
+				ap.WaitLine("firmware of 20000 bytes written");
+				Assert.Equal(firmware, File.ReadAllBytes(Written(ap)));
+				var answer = ui.Wire.WaitFor(m => (string)m["_target"] == ap.Mac && m["result"]?["offset"] != null, "request_data answered");
+				Assert.Equal(new[] { 20000, 1024, 1024 }, new[] { "total", "offset", "size" }.Select(k => (int)answer["result"][k]));
+				FinishFlashing(ui);
+			}
+		}
+
+		[Fact]
+		public void UpgradeRefusesWithoutApOrFileAndSendsNothing()
+		{
+			using(var ap = new Ap("02:00:00:00:10:03", "hall", "--firmware", dir))
+			using(var ui = new Ui())
+			{
+				Ui.WaitUntil(() => ui.Row(ap.Mac) != null);
+				Assert.Equal("请先选择要升级AP", ui.Message(() => ui.Handler("btnUpgrade_Click")));
+				ui.Select(ap.Mac);
+				Assert.Equal("请先选择要升级的文件", ui.Message(() => ui.Click("btnUpgrade")));
+				Assert.Equal("请先选择要升级的文件", ui.Message(() => ui.Click("btnUpgradeAll")));
+				Thread.Sleep(300);
+				Assert.Empty(ui.Wire.FromAc("upgrade"));
+				Assert.True(ui.Enabled("btnScan"));
+			}
 		}
 	}
 }
