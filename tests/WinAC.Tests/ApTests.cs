@@ -191,34 +191,30 @@ namespace WinAC.Tests
 		[Fact]
 		public void SilentApShowsOfflineAfterFiveTicks()
 		{
+			using(var ap = new Ap("02:00:00:00:13:01", "cellar"))
 			using(var ui = new Ui())
 			{
 				ui.StopClocks();
-				string mac;
-				using(var ap = new Ap("02:00:00:00:13:01", "cellar"))
-				{
-					mac = ap.Mac;
-					Ui.WaitUntil(() => ui.Row(mac) != null);
-				}
+				Ui.WaitUntil(() => ui.Row(ap.Mac) != null);
+				ap.Dispose(); //it falls silent
 				Thread.Sleep(300);
 				ui.Tick("timer3", 4);
-				Assert.Equal("在线", ui.Row(mac)[7]);
+				Assert.Equal("在线", ui.Row(ap.Mac)[7]);
 				ui.Tick("timer3");
-				Assert.Equal("离线", ui.Row(mac)[7]);
+				Assert.Equal("离线", ui.Row(ap.Mac)[7]);
 			}
 		}
 
 		[Fact]
 		public void UnansweredPushIsSentAgainEveryThreeTicksUntilItsRetriesEnd()
 		{
+			using(var ap = new Ap("02:00:00:00:13:02", "shed"))
 			using(var ui = new Ui())
 			{
 				ui.StopClocks();
-				using(var ap = new Ap("02:00:00:00:13:02", "shed"))
-				{
-					Ui.WaitUntil(() => ui.Row(ap.Mac) != null);
-					ui.Select(ap.Mac);
-				}
+				Ui.WaitUntil(() => ui.Row(ap.Mac) != null);
+				ui.Select(ap.Mac);
+				ap.Dispose(); //it falls silent
 				Thread.Sleep(300);
 				Admin(ui);
 				ui.Click("btnSet");
