@@ -113,6 +113,7 @@ class AccessPoint:
             self.say("dropped the upgrade block at offset %d on purpose" % offset)
             return
         self.image[offset] = data[:size]
+        self.say("upgrade block of %d bytes at offset %d" % (size, offset))
         if offset + size == self.total:
             self.check_image()
 
