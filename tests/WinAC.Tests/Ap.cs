@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 
 namespace WinAC.Tests
 {
@@ -44,14 +43,7 @@ namespace WinAC.Tests
 
 		public void WaitLine(string text, int ms = 10000)
 		{
-			for(int waited = 0; waited <= ms; waited += 50)
-			{
-				lock(lines)
-					if(lines.Any(l => l.Contains(text)))
-						return;
-				Thread.Sleep(50);
-			}
-			throw new TimeoutException(Mac + " printed no line with: " + text);
+			Ui.WaitUntil(() => { lock(lines) return lines.Any(l => l.Contains(text)); }, ms, Mac + " printing: " + text);
 		}
 
 		public void Dispose()

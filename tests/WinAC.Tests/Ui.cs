@@ -159,12 +159,12 @@ namespace WinAC.Tests
 			((Button)dialog.AcceptButton).PerformClick();
 		}
 
-		public static void WaitUntil(Func<bool> done, int ms = 10000)
+		public static void WaitUntil(Func<bool> done, int ms = 10000, string what = "condition")
 		{
 			for(int waited = 0; !done(); waited += 50)
 			{
 				if(waited > ms)
-					throw new TimeoutException("condition not met in " + ms + " ms");
+					throw new TimeoutException(what + " not met in " + ms + " ms");
 				Thread.Sleep(50);
 			}
 		}
@@ -235,14 +235,9 @@ namespace WinAC.Tests
 
 		public JObject WaitFor(Func<JObject, bool> match, string what, int ms = 5000)
 		{
-			for(int waited = 0; waited <= ms; waited += 50)
-			{
-				JObject m = Seen.LastOrDefault(match);
-				if(m != null)
-					return m;
-				Thread.Sleep(50);
-			}
-			throw new TimeoutException("nothing on the wire: " + what);
+			JObject found = null;
+			Ui.WaitUntil(() => (found = Seen.LastOrDefault(match)) != null, ms, "on the wire: " + what);
+			return found;
 		}
 
 		//sends a message onto the wire as another AC would
