@@ -50,7 +50,8 @@ namespace WinAC.Tests
 		{
 			if(!process.HasExited)
 				process.Kill();
-			process.WaitForExit();
+			//with a timeout: Mono's WaitForExit() also waits for the end of the redirected output, and may hang there
+			process.WaitForExit(5000);
 		}
 	}
 }
