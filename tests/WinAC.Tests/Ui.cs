@@ -28,6 +28,9 @@ namespace WinAC.Tests
 		{
 			//never the real broadcast address: every Form1 of the tests reads this
 			Environment.SetEnvironmentVariable("BROADCAST_ADDRESS", "127.255.255.255");
+			//the stand-ins' output readers and the waiting test hold pool threads; the program's receive
+			//callbacks need one at once, not when Mono gets round to adding threads
+			ThreadPool.SetMinThreads(16, 16);
 			Control made = null;
 			var ready = new ManualResetEvent(false);
 			var thread = new Thread(() =>
