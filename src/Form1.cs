@@ -1094,6 +1094,19 @@ namespace WinAC
 		//udpserver 异步接收事件
 		private void UdpOnRecv(IAsyncResult ar)
 		{
+			//在窗口线程处理消息: 控件只能在窗口线程修改
+			if(InvokeRequired)
+			{
+				try
+				{
+					BeginInvoke(new AsyncCallback(UdpOnRecv), ar);
+				}
+				catch(Exception e)
+				{
+					OnSocketException(e);
+				}
+				return;
+			}
 			lock (ClientList)
 			{
 				if(UdpServer == null)

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Timer = System.Windows.Forms.Timer;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -46,6 +48,33 @@ namespace WinAC.Tests
 				ui.Select(ap.Mac);
 				Assert.Equal("stairs", ui.Text("txtAlias"));
 				Assert.Equal("2.1.0", ui.Text("txtSoftversion"));
+			}
+		}
+
+		[Fact]
+		public void MessagesWaitForTheWindowsThreadAndEndWithIt()
+		{
+			using(var ui = new Ui())
+			{
+				const string mac = "02:00:00:00:03:02";
+				Func<bool> known = () => ui.Get<System.Collections.ArrayList>("ClientList").Cast<object>().Any(c => (string)c.GetType().GetField("mac").GetValue(c) == mac);
+				//the window's thread is busy while an AP's broadcast comes: the program leaves it until the window is free
+				bool early = Ui.Run(() =>
+				{
+					ui.Wire.Send(new JObject { { "_source", mac }, { "_target", "FF:FF:FF:FF:FF:FF" }, { "type", "ap" }, { "method", "broadcast" },
+						{ "params", new JObject { { "version", "1.0" }, { "alias", "attic" }, { "WLAN0_SSID", "attic" } } }, { "id", 1 } });
+					ui.Wire.WaitFor(m => (string)m["_source"] == mac, "the broadcast");
+					Thread.Sleep(1000);
+					return known();
+				});
+				Assert.False(early);
+				ui.Wire.WaitFor(m => (string)m["_target"] == mac && (string)m["result"]?["sip"] != null, "broadcast answered");
+				Assert.True(Ui.Run(known));
+
+				//the user closes the window while the socket stays open: a message that still comes lets no exception
+				//out of the socket's thread (this test host, unlike the program, would not die of it)
+				Ui.Run(() => ui.Form.Close());
+				typeof(Form1).GetMethod("UdpOnRecv", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ui.Form, new object[] { Task.FromResult(0) });
 			}
 		}
 
