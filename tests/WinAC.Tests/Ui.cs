@@ -28,20 +28,12 @@ namespace WinAC.Tests
 		{
 			//never the real broadcast address: every Form1 of the tests reads this
 			Environment.SetEnvironmentVariable("BROADCAST_ADDRESS", "127.255.255.255");
-			//the stand-ins' output readers and the waiting test hold pool threads; the program's receive
-			//callbacks need one at once, not when Mono gets round to adding threads
-			ThreadPool.SetMinThreads(16, 16);
 			Control made = null;
 			var ready = new ManualResetEvent(false);
 			var thread = new Thread(() =>
 			{
-				//the program changes controls from its receive thread, so Mono may throw while painting one: such a
-				//paint is dropped; any other exception in the message loop fails the test that is running
-				Application.ThreadException += (s, e) =>
-				{
-					if(!e.Exception.StackTrace.Contains("WmPaint"))
-						loopError = e.Exception;
-				};
+				//any exception in the message loop fails the test that is running
+				Application.ThreadException += (s, e) => loopError = e.Exception;
 				made = new Control();
 				made.CreateControl();
 				ready.Set();
@@ -59,16 +51,15 @@ namespace WinAC.Tests
 			Form = (Form1)marshal.Invoke((Func<Form1>)(() =>
 			{
 				var f = new Form1();
+				//until the form has its window the program handles a message on the socket's thread, under this lock
 				lock(ClientList)
 					f.Show();
 				return f;
 			}));
 		}
 
-		//the program's receive callback changes controls from its own thread under lock(ClientList), as its
-		//UI handlers do; Mono's controls are not thread-safe, so the test's UI work takes that lock too
 		static object ClientList { get { return typeof(Form1).GetField("ClientList", Any).GetValue(null); } }
-		public static T Run<T>(Func<T> f) { return (T)marshal.Invoke((Func<T>)(() => { lock(ClientList) return f(); })); }
+		public static T Run<T>(Func<T> f) { return (T)marshal.Invoke(f); }
 		public static void Run(Action a) { Run(() => { a(); return 0; }); }
 
 		public T Get<T>(string field) { return (T)typeof(Form1).GetField(field, Any).GetValue(Form); }
