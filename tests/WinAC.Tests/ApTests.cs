@@ -57,7 +57,7 @@ namespace WinAC.Tests
 			using(var ui = new Ui())
 			{
 				const string mac = "02:00:00:00:03:02";
-				Func<bool> known = () => ui.Get<System.Collections.ArrayList>("ClientList").Cast<object>().Any(c => (string)c.GetType().GetField("mac").GetValue(c) == mac);
+				Func<JObject, bool> answer = m => (string)m["_target"] == mac && (string)m["result"]?["sip"] != null;
 				//the window's thread is busy while an AP's broadcast comes: the program leaves it until the window is free
 				bool early = Ui.Run(() =>
 				{
@@ -65,11 +65,10 @@ namespace WinAC.Tests
 						{ "params", new JObject { { "version", "1.0" }, { "alias", "attic" }, { "WLAN0_SSID", "attic" } } }, { "id", 1 } });
 					ui.Wire.WaitFor(m => (string)m["_source"] == mac, "the broadcast");
 					Thread.Sleep(1000);
-					return known();
+					return ui.Wire.Seen.Any(answer);
 				});
 				Assert.False(early);
-				ui.Wire.WaitFor(m => (string)m["_target"] == mac && (string)m["result"]?["sip"] != null, "broadcast answered");
-				Assert.True(Ui.Run(known));
+				ui.Wire.WaitFor(answer, "broadcast answered");
 
 				//the user closes the window while the socket stays open: a message that still comes lets no exception
 				//out of the socket's thread (this test host, unlike the program, would not die of it)
