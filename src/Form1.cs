@@ -783,8 +783,7 @@ namespace WinAC
 			req.json = json;
 			req.buffer = json_pack_msg(json);
 			req.retry = retry;
-			if(req.retry != 0)
-				req.timeout = Timeout;
+			req.timeout = Timeout;
 
 			UdpSend(req.buffer);
 
@@ -1320,7 +1319,8 @@ namespace WinAC
 			}
 			catch(Exception e)
 			{
-				MessageBox.Show(e.Message);
+				//the box opens after this message is handled: receiving goes on while it is open
+				BeginInvoke(new MethodInvoker(delegate { MessageBox.Show(e.Message); }));
 			}
 		}
 
@@ -1397,20 +1397,39 @@ namespace WinAC
 
 		void __wait_upgrade_done()
 		{
-			while(toolStripProgressBar1.Value < 100)
+			//控件只能在窗口线程修改
+			try
 			{
-				toolStripProgressBar1.Value++;
-				System.Threading.Thread.Sleep(600);
+				while(toolStripProgressBar1.Value < 100)
+				{
+					Invoke(new MethodInvoker(delegate { toolStripProgressBar1.Value++; }));
+					System.Threading.Thread.Sleep(600);
+				}
+				//end
+				is_upgrading = false;
+				Invoke(new MethodInvoker(delegate { btnScan.Enabled = true; toolStripProgressBar1.Value = 0; }));
 			}
-			//end
-			is_upgrading = false;
-			btnScan.Enabled = true;
-			toolStripProgressBar1.Value = 0;
+			catch(InvalidOperationException) //the window has closed
+			{
+			}
 		}
 
 		//回调函数, 每成功发送一块，才接着发送下一块
 		void __send_one_block(IAsyncResult ar)
 		{
+			//在窗口线程发送下一块: 进度条只能在窗口线程修改
+			if(InvokeRequired)
+			{
+				try
+				{
+					BeginInvoke(new AsyncCallback(__send_one_block), ar);
+				}
+				catch(Exception e)
+				{
+					OnSocketException(e);
+				}
+				return;
+			}
 			if(UpgradeQueue.Count > 0)
 			{
 				FileBlock b = (FileBlock)(UpgradeQueue[0]);
@@ -1800,22 +1819,26 @@ namespace WinAC
 					bool found = false;
 					foreach(RpcMsg req_i in c.wait_queue)
 					{
-						if(req_i.retry >= 0)
+						if(Timeout - req_i.timeout >= 3)//resend msg, or drop it when its retries are spent
 						{
-							if(Timeout - req_i.timeout >= 3)//resend msg
-							{
-								req = req_i;
-								found = true;
-							}
+							req = req_i;
+							found = true;
 						}
 					}
 					if(found)
 					{
 						int index = c.wait_queue.IndexOf(req); //RpcMsg is a struct: the changed copy goes back into the queue
-						req.retry-=1;
-						req.timeout = Timeout;
-						c.wait_queue[index] = req;
-						UdpSend(req.buffer);
+						if(req.retry < 0)
+						{
+							c.wait_queue.RemoveAt(index); //no answer to its last send either
+						}
+						else
+						{
+							req.retry-=1;
+							req.timeout = Timeout;
+							c.wait_queue[index] = req;
+							UdpSend(req.buffer);
+						}
 					}
 				}
 			}

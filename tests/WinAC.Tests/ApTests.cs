@@ -264,6 +264,31 @@ namespace WinAC.Tests
 		}
 
 		[Fact]
+		public void UnansweredRefreshIsSentOnceMoreThreeTicksAfterItThenLeavesTheQueue()
+		{
+			using(var ap = new Ap("02:00:00:00:13:04", "loft"))
+			using(var ui = new Ui())
+			{
+				ui.StopClocks();
+				Func<int> waiting = () => ((System.Collections.ArrayList)ui.Client(ap.Mac, "wait_queue")).Count;
+				Ui.WaitUntil(() => ui.Row(ap.Mac) != null && waiting() == 0);
+				ap.Dispose(); //it falls silent
+				Thread.Sleep(300);
+				ui.Tick("timer3", 3); //the AC has run for a while
+				ui.Tick("timer2");
+				Func<int> sent = () => { Thread.Sleep(200); return ui.Wire.FromAc("pull_wl_config").Count(m => (string)m["_target"] == ap.Mac); };
+				int first = sent();
+				ui.Tick("timer3", 2);
+				Assert.Equal(first, sent());
+				ui.Tick("timer3");
+				Assert.Equal(first + 1, sent());
+				ui.Tick("timer3", 5);
+				Assert.Equal(first + 1, sent());
+				Assert.Equal(0, waiting());
+			}
+		}
+
+		[Fact]
 		public void RebootingApIsLeftOutOfRefreshesForFiveTicks()
 		{
 			using(var ap = new Ap("02:00:00:00:13:03", "barn"))

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace WinAC.Tests
@@ -34,11 +35,12 @@ namespace WinAC.Tests
 			ui.Click(button);
 		}
 
-		//the AP's flashing (the 60 s progress of __wait_upgrade_done) is cut short by a full bar; then 刷新 is back
+		//the AP's flashing (the 60 s progress of __wait_upgrade_done) is cut short by a bar one step from full; then 刷新 is back
 		static void FinishFlashing(Ui ui)
 		{
 			Ui.WaitUntil(() => ui.Status() == "正在升级中，请不要断电。");
-			Ui.WaitUntil(() => { Ui.Run(() => ui.Get<ToolStripProgressBar>("toolStripProgressBar1").Value = 100); return ui.Enabled("btnScan"); });
+			Ui.Run(() => ui.Get<ToolStripProgressBar>("toolStripProgressBar1").Value = 99);
+			Ui.WaitUntil(() => ui.Enabled("btnScan"));
 		}
 
 		[Fact]
@@ -59,6 +61,13 @@ namespace WinAC.Tests
 			using(var ui = new Ui())
 			{
 				Ui.WaitUntil(() => ui.Row(other.Mac) != null);
+				bool offThread = false;
+				Ui.Run(() =>
+				{
+					EventHandler watch = (s, e) => offThread |= ui.Form.InvokeRequired;
+					ui.Get<ToolStripStatusLabel>("toolStripStatusLabel1").TextChanged += watch;
+					ui.Get<Button>("btnScan").EnabledChanged += watch;
+				});
 				Upgrade(ui, ap, "btnUpgrade");
 				Assert.Equal("正在上传文件，请稍等。", ui.Status());
 				Ui.WaitUntil(() => Ui.Run(() => ui.Get<ToolStripProgressBar>("toolStripProgressBar1").Value) > 0);
@@ -68,6 +77,7 @@ namespace WinAC.Tests
 				Assert.Equal(Enumerable.Range(0, 20).Select(i => i * 1024 + ":" + (i < 19 ? 1024 : 544)), blocks.Select(b => b["params"]["offset"] + ":" + b["params"]["size"]));
 				Assert.All(blocks, b => Assert.Equal(ap.Mac, (string)b["_target"]));
 				FinishFlashing(ui);
+				Assert.False(offThread); //the status and 刷新 change on the window's thread only
 				Assert.False(File.Exists(Written(other)));
 			}
 		}
@@ -103,6 +113,30 @@ namespace WinAC.Tests
 				var answer = ui.Wire.WaitFor(m => (string)m["_target"] == ap.Mac && m["result"]?["offset"] != null, "request_data answered");
 				Assert.Equal(new[] { 20000, 1024, 1024 }, new[] { "total", "offset", "size" }.Select(k => (int)answer["result"][k]));
 				FinishFlashing(ui);
+			}
+		}
+
+		[Fact]
+		public void MissingPieceAskedWithoutFirmwareTellsAndTheAcGoesOnReceiving()
+		{
+			using(var ui = new Ui())
+			{
+				const string mac = "02:00:00:00:12:02";
+				Func<string, JObject, JObject> fromAp = (method, p) => new JObject { { "_source", mac }, { "_target", "FF:FF:FF:FF:FF:FF" },
+					{ "type", "ap" }, { "method", method }, { "params", p }, { "id", 1 } };
+				ui.Wire.Send(fromAp("request_data", new JObject { { "offset", 0 }, { "size", 1024 } }));
+				Form box = null;
+				Ui.WaitUntil(() => (box = Ui.Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Form1)))) != null);
+				try
+				{
+					//while the box is open, the AP's broadcast is still answered
+					ui.Wire.Send(fromAp("broadcast", new JObject { { "version", "1.0" }, { "alias", "lab" }, { "WLAN0_SSID", "lab" } }));
+					ui.Wire.WaitFor(m => (string)m["_target"] == mac && (string)m["result"]?["sip"] != null, "broadcast answered");
+				}
+				finally
+				{
+					Ui.Run(() => box.Close());
+				}
 			}
 		}
 
