@@ -886,7 +886,8 @@ namespace WinAC
 						if(!is_upgrading)
 							btnScan.Enabled = true;
 						client.is_showed = false; //配置ok后重新show一次
-						toolStripStatusLabel1.Text = "配置下发成功，等待生效";
+						if(i_error == null)
+							toolStripStatusLabel1.Text = "配置下发成功，等待生效";
 						
 						break;
 				//call back for a reqeust

@@ -264,6 +264,26 @@ namespace WinAC.Tests
 		}
 
 		[Fact]
+		public void SetAnsweredWithAnErrorIsNotShownAsSuccess()
+		{
+			using(var ap = new Ap("02:00:00:00:06:02", "attic"))
+			using(var ui = new Ui())
+			{
+				ui.StopClocks();
+				Ui.WaitUntil(() => ui.Row(ap.Mac) != null);
+				ui.Select(ap.Mac);
+				ap.Dispose(); //the answer below comes from the test
+				Admin(ui);
+				ui.Click("btnSet");
+				var push = ui.Wire.WaitFromAc("push_wl_config");
+				ui.Wire.Send(new JObject { { "_source", ap.Mac }, { "_target", push["_source"] }, { "type", "ap" },
+					{ "result", null }, { "error", new JObject { { "code", -1 }, { "message", "refused" } } }, { "id", push["id"] } });
+				Ui.WaitUntil(() => ui.Enabled("btnScan")); //the answer ends the config-send window
+				Assert.Equal("正在下发配置", ui.Status());
+			}
+		}
+
+		[Fact]
 		public void UnansweredRefreshIsSentOnceMoreThreeTicksAfterItThenLeavesTheQueue()
 		{
 			using(var ap = new Ap("02:00:00:00:13:04", "loft"))
