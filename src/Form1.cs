@@ -1091,22 +1091,28 @@ namespace WinAC
 			}
 		}
 
+		//socket 回调交给窗口线程: 控件只能在窗口线程修改; true 时调用者返回
+		private bool ToWindowThread(AsyncCallback callback, IAsyncResult ar)
+		{
+			if(!InvokeRequired)
+				return false;
+			try
+			{
+				BeginInvoke(callback, ar);
+			}
+			catch(Exception e)
+			{
+				OnSocketException(e);
+			}
+			return true;
+		}
+
 		//udpserver 异步接收事件
 		private void UdpOnRecv(IAsyncResult ar)
 		{
-			//在窗口线程处理消息: 控件只能在窗口线程修改
-			if(InvokeRequired)
-			{
-				try
-				{
-					BeginInvoke(new AsyncCallback(UdpOnRecv), ar);
-				}
-				catch(Exception e)
-				{
-					OnSocketException(e);
-				}
+			//在窗口线程处理消息
+			if(ToWindowThread(new AsyncCallback(UdpOnRecv), ar))
 				return;
-			}
 			lock (ClientList)
 			{
 				if(UdpServer == null)
@@ -1419,18 +1425,8 @@ namespace WinAC
 		void __send_one_block(IAsyncResult ar)
 		{
 			//在窗口线程发送下一块: 进度条只能在窗口线程修改
-			if(InvokeRequired)
-			{
-				try
-				{
-					BeginInvoke(new AsyncCallback(__send_one_block), ar);
-				}
-				catch(Exception e)
-				{
-					OnSocketException(e);
-				}
+			if(ToWindowThread(new AsyncCallback(__send_one_block), ar))
 				return;
-			}
 			if(UpgradeQueue.Count > 0)
 			{
 				FileBlock b = (FileBlock)(UpgradeQueue[0]);

@@ -126,7 +126,7 @@ namespace WinAC.Tests
 					{ "type", "ap" }, { "method", method }, { "params", p }, { "id", 1 } };
 				ui.Wire.Send(fromAp("request_data", new JObject { { "offset", 0 }, { "size", 1024 } }));
 				Form box = null;
-				Ui.WaitUntil(() => (box = Ui.Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Form1)))) != null);
+				Ui.WaitUntil(() => (box = Ui.Run(Ui.OpenBox)) != null);
 				try
 				{
 					//while the box is open, the AP's broadcast is still answered

@@ -123,7 +123,7 @@ namespace WinAC.Tests
 				var timer = new System.Windows.Forms.Timer { Interval = 100 };
 				timer.Tick += (s, e) =>
 				{
-					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Form1));
+					Form box = OpenBox();
 					if(box == null)
 						return;
 					timer.Stop();
@@ -138,6 +138,9 @@ namespace WinAC.Tests
 			});
 			return message;
 		}
+
+		//the open box or dialog of the program, or null; on the UI thread
+		public static Form OpenBox() { return Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is Form1)); }
 
 		//an act that shows a message box: closes it and returns its message
 		public string Message(Action act)
