@@ -1334,6 +1334,13 @@ namespace WinAC
 		//socket 初始化
 		private void SocketInit()
 		{
+			//lists and AcMac are ready before the first message can arrive
+			ClientList = new ArrayList();
+			BroadcastReqs = new ArrayList();
+			UpgradeQueue = new ArrayList();
+
+			AcMac = GetAcMac();
+
 			try
 			{
 				UdpServer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
@@ -1347,12 +1354,6 @@ namespace WinAC
 			{
 				MessageBox.Show(e.Message, "UdpServer", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
-
-			ClientList = new ArrayList();
-			BroadcastReqs = new ArrayList();
-			UpgradeQueue = new ArrayList();
-
-			AcMac = GetAcMac();
 		}
 
 		static int filelen = 0;
