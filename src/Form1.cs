@@ -1035,7 +1035,7 @@ namespace WinAC
 					client.version = (string)param["version"];
 
 					//show the right item if the client is a new one
-					if(current_item == client.viewitem)
+					if(current_item != null && current_item == client.viewitem)
 					{
 						client_show(client);
 						toolStripProgressBar1.Value = 0;
