@@ -2013,6 +2013,9 @@ namespace WinAC
 			catch (System.Exception ex)
 			{
 				MessageBox.Show(ex.Message);
+				//the upgrade did not start: 刷新 can be used again
+				is_upgrading = false;
+				btnScan.Enabled = true;
 			}
 		}
 
@@ -2052,6 +2055,9 @@ namespace WinAC
 			catch (System.Exception ex)
 			{
 				MessageBox.Show(ex.Message);
+				//the upgrade did not start: 刷新 can be used again
+				is_upgrading = false;
+				btnScan.Enabled = true;
 			}
 		}
 
