@@ -599,6 +599,7 @@ namespace WinAC
 
 		private void OnSocketException(Exception e)
 		{
+			toolStripStatusLabel1.Text = e.Message;
 		}
 
 		public static string GetCodeLineAndMethodName()
