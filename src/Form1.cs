@@ -22,7 +22,7 @@ namespace WinAC
 	{
 		// packet define
 		const int MAGIC_OF_AC  = 305419896;
-		const int MACIG_OF_AP  = 2017792649; 
+		const int MAGIC_OF_AP  = 2017792649; 
 		const int TCP_LISTEN_PORT = 2356;
 		const int BROADCAST_PORT = 12345;
 
@@ -124,7 +124,7 @@ namespace WinAC
 			public string ssid;
 			public int channel; //配置信道
 			public int cur_channel; //当前信道
-			public CrytoType crtypo;
+			public CrytoType crypto;
 			public string key;
 
 			//lan相关信息
@@ -178,7 +178,7 @@ namespace WinAC
 				dhcp_start = IPAddress.Parse("0.0.0.0");
 				dhcp_end = IPAddress.Parse("0.0.0.0");
 				lanmac = "00:00:00:00:00:00";
-				crtypo = CrytoType.NONE;
+				crypto = CrytoType.NONE;
 				_viewitem = null;
 
 				is_showed = false;
@@ -514,7 +514,7 @@ namespace WinAC
 			CboChannel.SelectedIndex = c.channel;
 
 			CboCrypto.Enabled = true;
-			CboCrypto.SelectedIndex = (int)(c.crtypo);
+			CboCrypto.SelectedIndex = (int)(c.crypto);
 
 			txtKey.Enabled = true;
 			txtKey.Text = c.key;
@@ -538,7 +538,7 @@ namespace WinAC
 					c.ssid,//ssid
 					c.ip.ToString(),//ip
 					c.mac,//mac
-					CryptoTypeToString(c.crtypo),
+					CryptoTypeToString(c.crypto),
 					c.cur_channel.ToString(),
 					c.devs.Count.ToString(),
 					"在线"
@@ -549,7 +549,7 @@ namespace WinAC
 			c.viewitem.SubItems[1].Text = c.ssid;	//ssid
 			c.viewitem.SubItems[2].Text =  c.ip.ToString(); //ip
 			c.viewitem.SubItems[3].Text = c.mac;	//wlanmac
-			c.viewitem.SubItems[4].Text = CryptoTypeToString(c.crtypo);
+			c.viewitem.SubItems[4].Text = CryptoTypeToString(c.crypto);
 			c.viewitem.SubItems[5].Text = c.cur_channel.ToString();
 			c.viewitem.SubItems[6].Text =  c.devs.Count.ToString(); //nr_devs
 			c.viewitem.SubItems[7].Text = ClientStatusToString(c.status);//online
@@ -773,8 +773,8 @@ namespace WinAC
 			return data.ToArray();
 		}
 
-		//send reqeust
-		private void SendReqeust(Client c, string method, JObject p, int retry)
+		//send request
+		private void SendRequest(Client c, string method, JObject p, int retry)
 		{
 			RpcMsg req = new RpcMsg();
 
@@ -877,9 +877,9 @@ namespace WinAC
 							client.ssid = (string)(i_result["WLAN0_SSID"]);
 
 							Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), client.GetType().TypeHandle.Value);
-							SendReqeust(client, CMD_PULL_WL_CONFIG, null,0);
+							SendRequest(client, CMD_PULL_WL_CONFIG, null,0);
 							Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), client.GetType().TypeHandle.Value);
-							SendReqeust(client, CMD_GET_DEVS, null,0);
+							SendRequest(client, CMD_GET_DEVS, null,0);
 						}
 						break;
 					case CMD_PUSH_WL_CONFIG:
@@ -891,7 +891,7 @@ namespace WinAC
 							toolStripStatusLabel1.Text = "配置下发成功，等待生效";
 						
 						break;
-				//call back for a reqeust
+				//call back for a request
 					case CMD_PULL_WL_CONFIG:
 						if(i_error == null)
 						{
@@ -942,7 +942,7 @@ namespace WinAC
 							client.ssid = (string)(i_result["WLAN0_SSID"]);
 							client.channel = int.Parse((string)(i_result["WLAN0_CHANNEL"]));
 							client.cur_channel = int.Parse((string)(i_result["cur_channel"]));
-							client.crtypo = CryptoTypeFromString((string)(i_result["WLAN0_ENCRYPT"]));
+							client.crypto = CryptoTypeFromString((string)(i_result["WLAN0_ENCRYPT"]));
 							client.key = (string)(i_result["WLAN0_PASSWD"]);
 
 							if(current_item != null)
@@ -1049,9 +1049,9 @@ namespace WinAC
 					SendResponse(client, msg, result, null);
 
 
-					//reqeust the info from client
-					SendReqeust(client, CMD_PULL_WL_CONFIG, null,0);
-					SendReqeust(client, CMD_GET_DEVS, null,0);
+					//request the info from client
+					SendRequest(client, CMD_PULL_WL_CONFIG, null,0);
+					SendRequest(client, CMD_GET_DEVS, null,0);
 					break;
 				case CMD_REQDATA:
 					param = (JObject)(msg.json["params"]);
@@ -1124,7 +1124,7 @@ namespace WinAC
 				RpcMsg data = (RpcMsg)ar.AsyncState;
 				try
 				{
-					//udp转换为npc协议
+					//udp转换为rpc协议
 					int len = UdpServer.EndReceive(ar);
 
 					short ulen;
@@ -1722,17 +1722,17 @@ namespace WinAC
 				DisableAll();
 				btnScan.Enabled = false;
 				//send after the state above: the AP's answer may come back at once
-				SendReqeust(c, CMD_PUSH_WL_CONFIG, param, 3); //3 retry
+				SendRequest(c, CMD_PUSH_WL_CONFIG, param, 3); //3 retry
 			}
 
 			//need_reboot ?
 			if(ChkDefault.Checked)
 			{
-				SendReqeust(c, CMD_LOAD_DEFAULT, null, 0);
+				SendRequest(c, CMD_LOAD_DEFAULT, null, 0);
 			}
 			else if(ChkReboot.Checked)
 			{
-				SendReqeust(c, CMD_DO_REBOOT, null, 0);
+				SendRequest(c, CMD_DO_REBOOT, null, 0);
 			}
 		}
 #endregion
@@ -1748,7 +1748,7 @@ namespace WinAC
 						continue;
 
 					Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value);
-					SendReqeust(c, CMD_GET_DEVS, null,0);
+					SendRequest(c, CMD_GET_DEVS, null,0);
 				}
 			}
 			Debug.WriteLine("{0}:Timer", GetCodeLineAndMethodName());
@@ -1765,7 +1765,7 @@ namespace WinAC
 						continue;
 
 					Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value);
-					SendReqeust(c, CMD_PULL_WL_CONFIG, null,0);
+					SendRequest(c, CMD_PULL_WL_CONFIG, null,0);
 				}
 				Debug.WriteLine("{0}:Timer", GetCodeLineAndMethodName());
 			}
@@ -1966,7 +1966,7 @@ namespace WinAC
 							header.Add(c.ssid);
 							header.Add(ip.ToString());
 							header.Add(c.mac);
-							header.Add(CryptoTypeToString(c.crtypo));
+							header.Add(CryptoTypeToString(c.crypto));
 							header.Add(c.cur_channel.ToString());
 							header.Add(c.devs.Count.ToString());
 							writer.WriteRow(header);
