@@ -158,7 +158,7 @@ namespace WinAC
             this.btnUpgradeAll.TabIndex = 41;
             this.btnUpgradeAll.Text = "升级所有AP";
             this.btnUpgradeAll.UseVisualStyleBackColor = true;
-            this.btnUpgradeAll.Click += new System.EventHandler(this.button2_Click_1);
+            this.btnUpgradeAll.Click += new System.EventHandler(this.btnUpgradeAll_Click);
             // 
             // btnUpgrade
             // 
@@ -883,7 +883,7 @@ namespace WinAC
             this.btnSet.TabIndex = 11;
             this.btnSet.Text = "设置";
             this.btnSet.UseVisualStyleBackColor = true;
-            this.btnSet.Click += new System.EventHandler(this.button2_Click);
+            this.btnSet.Click += new System.EventHandler(this.btnSet_Click);
             // 
             // label14
             // 

@@ -1584,7 +1584,7 @@ namespace WinAC
 			}
 		}
 
-		private void button2_Click(object sender, System.EventArgs e) //设置button
+		private void btnSet_Click(object sender, System.EventArgs e) //设置button
 		{
 			Client c = null;
 
@@ -1986,7 +1986,7 @@ namespace WinAC
 			}
 		}
 
-		private void button2_Click_1(object sender, EventArgs e)
+		private void btnUpgradeAll_Click(object sender, EventArgs e)
 		{
 			if(txtFirmwarePath.Text.Length <= 0)
 			{

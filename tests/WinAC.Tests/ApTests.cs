@@ -151,7 +151,7 @@ namespace WinAC.Tests
 			using(var ui = new Ui())
 			{
 				Ui.WaitUntil(() => ui.Row(ap.Mac) != null);
-				Assert.Equal("请在左侧列表选择您要设置的AP。", ui.Message(() => ui.Handler("button2_Click")));
+				Assert.Equal("请在左侧列表选择您要设置的AP。", ui.Message(() => ui.Handler("btnSet_Click")));
 				ui.Select(ap.Mac);
 				Assert.Equal("请输入管理账号", ui.Message(() => ui.Click("btnSet")));
 				ui.Set("txtUserID", "guest");
