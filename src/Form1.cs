@@ -563,7 +563,7 @@ namespace WinAC
 			{
 				if(c.mac == mac)
 				{
-					Debug.WriteLine("{0}client {1} found", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value);
+					Debug.WriteLine("{0}client {1} found", GetCodeLineAndMethodName(), c.mac);
 					return c;
 				}
 			}
@@ -578,7 +578,7 @@ namespace WinAC
 			{
 				if(c.viewitem == item)
 				{
-					Debug.WriteLine("{0}client {1} found", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value);
+					Debug.WriteLine("{0}client {1} found", GetCodeLineAndMethodName(), c.mac);
 					return c;
 				}
 			}
@@ -588,7 +588,7 @@ namespace WinAC
 
 		private void client_add(Client c)
 		{
-			Debug.WriteLine("add client {0}", c.GetType().TypeHandle.Value);
+			Debug.WriteLine("add client {0}", c.mac);
 			ClientList.Add(c);
 		}
 
@@ -779,7 +779,7 @@ namespace WinAC
 			RpcMsg req = new RpcMsg();
 
 			JObject json = json_request(c.mac, method, p);
-			Debug.WriteLine("{0}:client={1} send request={2}", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value, method);
+			Debug.WriteLine("{0}:client={1} send request={2}", GetCodeLineAndMethodName(), c.mac, method);
 			req.client = c;
 			req.json = json;
 			req.buffer = json_pack_msg(json);
@@ -791,7 +791,7 @@ namespace WinAC
 			req.client.wait_queue.Add(req);
 
 			Debug.WriteLine("{0}:client {1} wait_queue {2}", GetCodeLineAndMethodName(), 
-				req.client.GetType().TypeHandle.Value, req.client.wait_queue.Count.ToString());
+				req.client.mac, req.client.wait_queue.Count.ToString());
 		}
 
 		private void SendResponse(Client c, RpcMsg req, JObject result, JObject error)
@@ -799,7 +799,7 @@ namespace WinAC
 			RpcMsg rep = new RpcMsg();
 
 			JObject json = json_response(c.mac, req, result, error);
-			Debug.WriteLine("{0}:client={1} send response={2}", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value, json.ToString(Newtonsoft.Json.Formatting.None));
+			Debug.WriteLine("{0}:client={1} send response={2}", GetCodeLineAndMethodName(), c.mac, json.ToString(Newtonsoft.Json.Formatting.None));
 
 			rep.client = c;
 			rep.json = json;
@@ -876,9 +876,9 @@ namespace WinAC
 							client.ip = IPAddress.Parse((string)(i_result["address"]));
 							client.ssid = (string)(i_result["WLAN0_SSID"]);
 
-							Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), client.GetType().TypeHandle.Value);
+							Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), client.mac);
 							SendRequest(client, CMD_PULL_WL_CONFIG, null,0);
-							Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), client.GetType().TypeHandle.Value);
+							Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), client.mac);
 							SendRequest(client, CMD_GET_DEVS, null,0);
 						}
 						break;
@@ -1314,7 +1314,7 @@ namespace WinAC
 				param.Add("size", size);
 
 				JObject json = json_response(c.mac, req, param, null);
-				Debug.WriteLine("{0}:client={1} send response={2}", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value, json.ToString(Newtonsoft.Json.Formatting.None));
+				Debug.WriteLine("{0}:client={1} send response={2}", GetCodeLineAndMethodName(), c.mac, json.ToString(Newtonsoft.Json.Formatting.None));
 				byte[] json_js = json_pack_msg(json);
 				byte[] tail = new byte[1]; //最后一个字节为'\0'
 				//组装
@@ -1747,7 +1747,7 @@ namespace WinAC
 					if(c.is_send_config || c.is_upgrading ||  c.is_rebooting)
 						continue;
 
-					Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value);
+					Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), c.mac);
 					SendRequest(c, CMD_GET_DEVS, null,0);
 				}
 			}
@@ -1764,7 +1764,7 @@ namespace WinAC
 					if(c.is_send_config || c.is_upgrading ||  c.is_rebooting)
 						continue;
 
-					Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), c.GetType().TypeHandle.Value);
+					Debug.WriteLine("{0}:client {1}", GetCodeLineAndMethodName(), c.mac);
 					SendRequest(c, CMD_PULL_WL_CONFIG, null,0);
 				}
 				Debug.WriteLine("{0}:Timer", GetCodeLineAndMethodName());
