@@ -470,8 +470,7 @@ namespace WinAC
 //-----------------------------------
 
 			ipaddr_lanip.Enabled = true;
-			string ipfirst = c.lanip.ToString();
-			ipaddr_lanip.Text = ipfirst;
+			ipaddr_lanip.Text = c.lanip.ToString();
 
 			ipaddr_lanmask.Enabled = true;
 			ipaddr_lanmask.Text = c.lanmask.ToString();
@@ -796,15 +795,10 @@ namespace WinAC
 
 		private void SendResponse(Client c, RpcMsg req, JObject result, JObject error)
 		{
-			RpcMsg rep = new RpcMsg();
-
 			JObject json = json_response(c.mac, req, result, error);
 			Debug.WriteLine("{0}:client={1} send response={2}", GetCodeLineAndMethodName(), c.mac, json.ToString(Newtonsoft.Json.Formatting.None));
 
-			rep.client = c;
-			rep.json = json;
-			rep.buffer = json_pack_msg(json);
-			UdpSend(rep.buffer);
+			UdpSend(json_pack_msg(json));
 		}
 
 
@@ -1892,10 +1886,6 @@ namespace WinAC
 
 		private void ipaddr_lanip_TextChanged(object sender, EventArgs e)
 		{
-			string ipfirst1 = ipaddr_lanip.Text;
-			string lanmask1 = ipaddr_lanmask.Text;
-			string dhcpmax1 = ipaddr_dhcp_start.Text;
-			string dhcpmax2 = ipaddr_dhcp_end.Text;
 			try
 			{
 				IPAddress ip1 = IPAddress.Parse(ipaddr_lanip.Text);
@@ -1918,7 +1908,7 @@ namespace WinAC
 				}
 				ipaddr_dhcp_end.Text = new IPAddress(ipbytes_end).ToString();
 			}
-			catch (System.Exception ex)
+			catch (System.Exception)
 			{
 	
 			}
@@ -1938,7 +1928,6 @@ namespace WinAC
 					//记录的时候上下文不能变
 					lock(ClientList)
 					{
-						UTF8Encoding utf = new UTF8Encoding();
 						CsvRow header = new CsvRow();
 						header.Add("alias");
 						header.Add("AP Name");
