@@ -1940,7 +1940,7 @@ namespace WinAC
 
 						foreach(Client c in ClientList)
 						{
-							header = new CsvRow();
+							CsvRow row = new CsvRow();
 							IPAddress ip;
 							if(c.mode == WorkMode.AP)
 							{
@@ -1951,14 +1951,14 @@ namespace WinAC
 								ip = c.wanip;
 							}
 
-							header.Add(c.alias);
-							header.Add(c.ssid);
-							header.Add(ip.ToString());
-							header.Add(c.mac);
-							header.Add(CryptoTypeToString(c.crypto));
-							header.Add(c.cur_channel.ToString());
-							header.Add(c.devs.Count.ToString());
-							writer.WriteRow(header);
+							row.Add(c.alias);
+							row.Add(c.ssid);
+							row.Add(ip.ToString());
+							row.Add(c.mac);
+							row.Add(CryptoTypeToString(c.crypto));
+							row.Add(c.cur_channel.ToString());
+							row.Add(c.devs.Count.ToString());
+							writer.WriteRow(row);
 						}
 					}
 				}
